@@ -15,14 +15,14 @@ public class Arena {
 
 	public Arena (int botCount = 8, int naturalPieces = 60) {
 		Host.Clear ();
-		GameObject manager = Make ("GameManager", null, "Untagged");
+		GameObject manager = Make ("GameManager", null);
 		game = manager.AddComponent<GameManager> ();
 		game.MIN_VECTOR = new Vector3 (-30f, -30f, 0f);
 		game.MAX_VECTOR = new Vector3 (30f, 30f, 0f);
-		game.skinsHead = Make ("Skins", manager.transform, "Untagged");
+		game.skinsHead = Make ("Skins", manager.transform);
 		game.skinColors = new Color[6];
 		for (int id = 0; id <= 6; id++) {
-			SkinController skin = Make ("Skin" + id, game.skinsHead.transform, "Untagged").AddComponent<SkinController> ();
+			SkinController skin = Make ("Skin" + id, game.skinsHead.transform).AddComponent<SkinController> ();
 			if (id > 0) {
 				game.skinColors [id - 1] = new Color (id / 6f, 1f - id / 6f, 0.5f, 1f);
 				skin.skinSprite = new Sprite { name = "head" + id };
@@ -30,18 +30,18 @@ public class Arena {
 				skin.skinSpriteHook = new Sprite { name = "hook" + id };
 			}
 		}
-		game.gameScreen = Make ("GameScreen", manager.transform, "Untagged");
-		Make ("BoostBar", game.gameScreen.transform, "Untagged");
-		Make ("Image", Make ("HookButton", game.gameScreen.transform, "Untagged").transform, "Untagged").AddComponent<Image> ();
-		Image glow = Make ("BoostBarGlow", game.gameScreen.transform, "Untagged").AddComponent<Image> ();
+		game.gameScreen = Make ("GameScreen", manager.transform);
+		Make ("BoostBar", game.gameScreen.transform);
+		Make ("Image", Make ("HookButton", game.gameScreen.transform).transform).AddComponent<Image> ();
+		Image glow = Make ("BoostBarGlow", game.gameScreen.transform).AddComponent<Image> ();
 		glow.gameObject.SetActive (false);
 
-		GameObject ai = Make ("AIManager", null, "Untagged");
+		GameObject ai = Make ("AIManager", null);
 		ai.AddComponent<AIManager> ();
 
-		GameObject pools = Make ("PoolManager", null, "Untagged");
+		GameObject pools = Make ("PoolManager", null);
 		pools.AddComponent<PoolManager> ();
-		Transform pudges = Make ("Pudges", pools.transform, "Untagged").transform;
+		Transform pudges = Make ("Pudges", pools.transform).transform;
 		bots = new Pudge[botCount];
 		for (int i = 0; i < botCount; i++) {
 			bots [i] = MakePudge ("Bot" + (i + 1), pudges, false);
@@ -75,7 +75,7 @@ public class Arena {
 		return new Vector3 (Random.Range (game.MIN_VECTOR.x, game.MAX_VECTOR.x), Random.Range (game.MIN_VECTOR.y, game.MAX_VECTOR.y), 0f);
 	}
 
-	static GameObject Make (string name, Transform parent, string tag) {
+	static GameObject Make (string name, Transform parent, string tag = "Untagged") {
 		GameObject obj = new GameObject (name);
 		obj.tag = tag;
 		if (parent == null) {
@@ -86,7 +86,7 @@ public class Arena {
 	}
 
 	static SpriteRenderer MakeSprite (string name, Transform parent) {
-		return Make (name, parent, "Untagged").AddComponent<SpriteRenderer> ();
+		return Make (name, parent).AddComponent<SpriteRenderer> ();
 	}
 
 	/// <summary>
@@ -98,30 +98,30 @@ public class Arena {
 		obj.AddComponent<CircleCollider2D> ().radius = 0.8f;
 		PudgeController controller = isPlayer ? obj.AddComponent<PlayerController> () : obj.AddComponent<Brain> ();
 
-		Transform body = Make ("Body", obj.transform, "Untagged").transform;
+		Transform body = Make ("Body", obj.transform).transform;
 		MakeSprite ("spr_Pudge", body);
 		MakeSprite ("Stroke", body);
 		MakeSprite ("1stPlace", body);
-		Make ("Magnet", obj.transform, "Untagged").AddComponent<CircleCollider2D> ().radius = 2f;
+		Make ("Magnet", obj.transform).AddComponent<CircleCollider2D> ().radius = 2f;
 
 		GameObject hook = Make ("Hook", obj.transform, "Hook");
 		hook.AddComponent<Hook> ();
 		hook.AddComponent<BoxCollider2D> ();
 		pudge.hookSkin = MakeSprite ("HookSkin", MakeSprite ("spr_Hook", hook.transform).transform).gameObject;
-		Make ("Rope", hook.transform, "Untagged").AddComponent<LineRenderer> ();
+		Make ("Rope", hook.transform).AddComponent<LineRenderer> ();
 
-		pudge.playerName = Make ("Name", obj.transform, "Untagged").AddComponent<TextMesh> ();
+		pudge.playerName = Make ("Name", obj.transform).AddComponent<TextMesh> ();
 		pudge.playerName.gameObject.AddComponent<MeshRenderer> ();
-		pudge.pudgeSkin = Make ("Skins", obj.transform, "Untagged");
+		pudge.pudgeSkin = Make ("Skins", obj.transform);
 		MakeSprite ("HeadSkin", pudge.pudgeSkin.transform);
 		MakeSprite ("BodySkin", pudge.pudgeSkin.transform);
-		controller.boostParticle = Make ("Boost", obj.transform, "Untagged").AddComponent<ParticleSystem> ();
+		controller.boostParticle = Make ("Boost", obj.transform).AddComponent<ParticleSystem> ();
 		pudge.SetName (name);
 		return pudge;
 	}
 
 	void MakePieces (string pool, Transform pools, string tag, int count, bool scattered) {
-		Transform holder = Make (pool, pools, "Untagged").transform;
+		Transform holder = Make (pool, pools).transform;
 		for (int i = 0; i < count; i++) {
 			GameObject piece = Make (tag + i, holder, tag);
 			piece.AddComponent<CircleCollider2D> ().radius = tag == "BigPiece" ? 0.5f : 0.3f;
