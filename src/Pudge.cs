@@ -202,7 +202,7 @@ public class Pudge : MonoBehaviour {
 
 		SpriteRenderer[] sprites = GetComponentsInChildren<SpriteRenderer>();
 		for (int i = 0; i < sprites.Length; i++) {
-			if (sprites [i].name != "Stroke" || sprites [i].name != "1stPlace" || sprites [i].name.Contains("Skin")) {
+			if (sprites [i].name != "Stroke" && sprites [i].name != "1stPlace" || sprites [i].name.Contains("Skin")) {
 				sprites [i].color = teamColor;
 			}
 		}
@@ -507,12 +507,12 @@ public class Pudge : MonoBehaviour {
                     if (Random.value <= 0.15f && brain.difficulty != Brain.Difficulty.Easy) {
 						brain.hook.hookSize = bigVector;
 
-                        score = (int)(brain.hook.hookSize.x * 100f);
+                        respawnedPudge.GetComponent<Pudge>().score = (int)(brain.hook.hookSize.x * 100f);
                     } else {
                         randomScale = UnityEngine.Random.Range(1f, 5f);
                         brain.hook.hookSize = new Vector3(randomScale, randomScale, randomScale);
 
-                        score = (int)(brain.hook.hookSize.x * 100f);
+                        respawnedPudge.GetComponent<Pudge>().score = (int)(brain.hook.hookSize.x * 100f);
                     }
 				}
 
@@ -548,12 +548,12 @@ public class Pudge : MonoBehaviour {
                 if (Random.value <= 0.15f && brain.difficulty != Brain.Difficulty.Easy) {
 					brain.hook.hookSize = bigVector;
 
-                    score = (int)(brain.hook.hookSize.x * 100f);
+                    respawnedPudge.GetComponent<Pudge>().score = (int)(brain.hook.hookSize.x * 100f);
                 } else {
                     randomScale = UnityEngine.Random.Range(1f, 5f);
                     brain.hook.hookSize = new Vector3(randomScale, randomScale, randomScale);
 
-                    score = (int)(brain.hook.hookSize.x * 100f);
+                    respawnedPudge.GetComponent<Pudge>().score = (int)(brain.hook.hookSize.x * 100f);
                 }
 			}
 		} else if (other.CompareTag ("BigPiece")) {

@@ -149,17 +149,17 @@ public class JobTests {
 	[Fact]
 	public void Hooked_bot_rides_home_as_a_big_piece_and_respawns_far_off () {
 		Arena a = Build (2, 1);
-		Place (a.bots [1], 200f, 200f);
+		a.bots [0].gameObject.SetActive (false);
 		a.Step (2f);
-		Pudge bot = a.bots [0];
+		Pudge bot = a.bots [1], next = a.bots [0];
 		Place (bot, 4f, 0f);
 		bot.score = 300;
 		a.player.hook.Throw (new Vector2 (1f, 0f));
 		a.Step (0.4f);
 		Assert.Equal (1, a.game.killCount);
-		Assert.True (Mathf.Abs (bot.transform.position.x) >= 15f || Mathf.Abs (bot.transform.position.y) >= 15f);
-		Assert.InRange (bot.hook.hookSize.x, 1f, 5f);
-		Assert.Equal ((int)(bot.hook.hookSize.x * 100f), bot.score);
+		Assert.True (Mathf.Abs (next.transform.position.x) >= 15f || Mathf.Abs (next.transform.position.y) >= 15f);
+		Assert.InRange (next.hook.hookSize.x, 1f, 5f);
+		Assert.Equal ((int)(next.hook.hookSize.x * 100f), next.score);
 		Assert.Equal (Hook.HookState.PullingPudge, a.player.hook.State);
 		BigPiece big = a.player.hook.transform.GetChild (a.player.hook.transform.childCount - 1).GetComponent<BigPiece> ();
 		Assert.Equal (300, big.pieceScore);
@@ -173,17 +173,19 @@ public class JobTests {
 
 	[Fact]
 	public void Rammed_bots_split_and_respawn_under_their_pool () {
-		Arena a = Build (2, 1);
+		Arena a = Build (3, 1);
+		a.bots [0].gameObject.SetActive (false);
 		a.Step (Arena.FrameTime);
-		Pudge bot = a.bots [0];
+		Pudge bot = a.bots [1];
 		Place (bot, 20f, 20f);
-		Place (a.bots [1], 21.2f, 20f);
+		Place (a.bots [2], 21.2f, 20f);
 		bot.score = 40;
 		a.Step (Arena.FrameTime);
 		Assert.Equal ("Pudges", bot.transform.parent.name);
 		Assert.True (Mathf.Abs (bot.transform.position.x) >= 15f || Mathf.Abs (bot.transform.position.y) >= 15f);
 		Assert.Same (bot.transform, bot.hook.transform.parent);
-		Assert.True (bot.isDead && a.bots [1].isDead);
+		Assert.True (bot.isDead && a.bots [0].gameObject.activeSelf && !a.bots [2].gameObject.activeSelf);
+		Assert.True (a.bots.Take (2).All (p => p.score == (int)(p.hook.hookSize.x * 100f) && p.score >= 100));
 		Assert.Equal (4, GameObject.FindGameObjectsWithTag ("Piece").Count (p => p.GetComponent<Piece> ().fromExplosion));
 	}
 
