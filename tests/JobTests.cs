@@ -149,8 +149,9 @@ public class JobTests {
 	[Fact]
 	public void Hooked_bot_rides_home_as_a_big_piece_and_respawns_far_off () {
 		Arena a = Build (2, 1);
-		a.bots [0].gameObject.SetActive (false);
+		Place (a.bots [0], 200f, 200f);
 		a.Step (2f);
+		a.bots [0].gameObject.SetActive (false);
 		Pudge bot = a.bots [1], next = a.bots [0];
 		Place (bot, 4f, 0f);
 		bot.score = 300;
@@ -174,8 +175,8 @@ public class JobTests {
 	[Fact]
 	public void Rammed_bots_split_and_respawn_under_their_pool () {
 		Arena a = Build (3, 1);
-		a.bots [0].gameObject.SetActive (false);
 		a.Step (Arena.FrameTime);
+		a.bots [0].gameObject.SetActive (false);
 		Pudge bot = a.bots [1];
 		Place (bot, 20f, 20f);
 		Place (a.bots [2], 21.2f, 20f);
@@ -184,7 +185,7 @@ public class JobTests {
 		Assert.Equal ("Pudges", bot.transform.parent.name);
 		Assert.True (Mathf.Abs (bot.transform.position.x) >= 15f || Mathf.Abs (bot.transform.position.y) >= 15f);
 		Assert.Same (bot.transform, bot.hook.transform.parent);
-		Assert.True (bot.isDead && a.bots [0].gameObject.activeSelf && !a.bots [2].gameObject.activeSelf);
+		Assert.True (bot.isDead && a.bots [0].isDead && !a.bots [2].gameObject.activeSelf);
 		Assert.True (a.bots.Take (2).All (p => p.score == (int)(p.hook.hookSize.x * 100f) && p.score >= 100));
 		Assert.Equal (4, GameObject.FindGameObjectsWithTag ("Piece").Count (p => p.GetComponent<Piece> ().fromExplosion));
 	}
