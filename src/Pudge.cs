@@ -150,7 +150,7 @@ public class Pudge : MonoBehaviour {
 	void reset () {
 		transform.GetChild(0).GetChild(2).gameObject.SetActive (false);
 		idleTimer = 0;
-		hook.GetComponent<Hook>().State = Hook.HookState.Ready;
+		hook.State = Hook.HookState.Ready;
 
 		if (GetComponent<PlayerController>() != null) {
 			// The player's respawn depends on the two ad flags: a watched and unused ad starts the
@@ -482,7 +482,7 @@ public class Pudge : MonoBehaviour {
 				currentPudge.GetComponent<CircleCollider2D>().radius += (otherHook.hookSize.x * 0.1f);
 
 				if (GetComponent<PlayerController>() == null) {
-					if (other.GetComponent<Hook>().GetOwner().GetComponent<PlayerController>() != null) {
+					if (otherHook.GetOwner().GetComponent<PlayerController>() != null) {
 						GameManager.Instance.killCount++;
 					}
 
@@ -521,7 +521,6 @@ public class Pudge : MonoBehaviour {
 				}
 			}
 		} else if (other.CompareTag ("Pudge")) {
-			Pudge otherPudge = GetComponent<Pudge> ();
 			PoolManager.Instance.Despawn (gameObject);
 
 			GameManager.Instance.pudgesDivided(gameObject, hook.gameObject);
