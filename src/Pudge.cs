@@ -509,7 +509,7 @@ public class Pudge : MonoBehaviour {
 
                         respawnedPudge.GetComponent<Pudge>().score = (int)(brain.hook.hookSize.x * 100f);
                     } else {
-                        randomScale = UnityEngine.Random.Range(1f, 5f);
+                        randomScale = Random.Range(1f, 5f);
                         brain.hook.hookSize = new Vector3(randomScale, randomScale, randomScale);
 
                         respawnedPudge.GetComponent<Pudge>().score = (int)(brain.hook.hookSize.x * 100f);
@@ -549,7 +549,7 @@ public class Pudge : MonoBehaviour {
 
                     respawnedPudge.GetComponent<Pudge>().score = (int)(brain.hook.hookSize.x * 100f);
                 } else {
-                    randomScale = UnityEngine.Random.Range(1f, 5f);
+                    randomScale = Random.Range(1f, 5f);
                     brain.hook.hookSize = new Vector3(randomScale, randomScale, randomScale);
 
                     respawnedPudge.GetComponent<Pudge>().score = (int)(brain.hook.hookSize.x * 100f);
